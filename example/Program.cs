@@ -109,7 +109,7 @@ public static class Host {
 		if (sprite != null) {
 			OTAnimatingSprite animating = sprite as OTAnimatingSprite;
 			OTTextSprite text = sprite as OTTextSprite;
-			line += (animating != null ? " " + animating.animationFrameset : "") + " frame " + sprite.frameIndex + " alpha " + sprite.alpha.ToString("0.##", CultureInfo.InvariantCulture);
+			line += (animating != null && animating.animationFrameset != null ? " " + animating.animationFrameset : "") + " frame " + sprite.frameIndex + " alpha " + sprite.alpha.ToString("0.##", CultureInfo.InvariantCulture);
 			line += text != null ? " \"" + (text.text ?? "").Replace("\n", " | ") + "\"" : "";
 		}
 		return line;

@@ -26,7 +26,7 @@ public static class Scenes {
 	static void StartMenu() {
 		Camera();
 		Button<StartButton>("StartButton", 0, 60, 0);
-		OTSprite credits = Prefab(Add<OTSprite>("Credits", 0, 0, 600, 400));
+		OTSprite credits = Prefab(Add<OTSprite>("Credits", 0, 170, 400, 120));
 		credits.gameObject.AddComponent<Credits>();
 		Button<CreditsButton>("CreditsButton", 0, 0, 2).credits = credits;
 		ScoreButton score = Button<ScoreButton>("ScoreButton", 0, -60, 4);
@@ -42,6 +42,7 @@ public static class Scenes {
 	static void Tutorial() {
 		AudioSource music = Camera();
 		Controller();
+		Controls(music);
 		GameObject player = Player("FallingR", Sides("Standing", "Running", "Falling", "Dash"));
 		PlayerTutorial script = player.AddComponent<PlayerTutorial>();
 		script.walkSpeed = 150;
@@ -59,7 +60,6 @@ public static class Scenes {
 		hint.rightArrow1 = Add<OTSprite>("RightArrow1", -30, -50, 40, 40, hint.gameObject);
 		hint.rightArrow2 = Add<OTSprite>("RightArrow2", 30, -50, 40, 40, hint.gameObject);
 		hint.hintText.alpha = hint.rightArrow1.alpha = hint.rightArrow2.alpha = 0;
-		Controls(music);
 	}
 
 	static void Game() {
@@ -106,6 +106,7 @@ public static class Scenes {
 		line.lavaPortal = portals[3];
 		line.treePortal = portals[4];
 
+		Controls(music);
 		GameObject player = Player("FallingR", Sides("Standing", "Running", "Falling", "Dash", "Dying", "DyingFire"));
 		OTAnimatingSprite dragon = Animated("Dragon", -400, 0, 120, 100, "Standing", new OTFrameset("Standing", 0, 4, 8), new OTFrameset("Transition", 4, 4, 10), new OTFrameset("Attack1", 8, 6, 10), new OTFrameset("Attack2", 14, 6, 10), new OTFrameset("Attack3", 20, 4, 10));
 		Player script = player.AddComponent<Player>();
@@ -145,7 +146,6 @@ public static class Scenes {
 		Sounds sounds = Make("Sounds", 0, 0).AddComponent<Sounds>();
 		sounds.powerUp = Sound("PowerUpSound");
 		sounds.egg = Sound("EggSound");
-		Controls(music);
 		GameObject spikes = Make("Espinho", 0, 290, 840, 20);
 		spikes.AddComponent<Collider>();
 		spikes.AddComponent<Espinho>();
