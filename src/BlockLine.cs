@@ -133,9 +133,9 @@ public class BlockLine : MonoBehaviour {
 		if(hasPortal) {
 			
 			crystalPortal = -1;
-			// Draws 0 to 3 and redraws while it equals LevelManager.instance.currentLevel.
+			// Draws 0 to 4 and redraws while it equals LevelManager.instance.currentLevel.
 			do{
-				crystalPortal = rd.Next(0,4);
+				crystalPortal = rd.Next(0,5);
 			}while(crystalPortal == LevelManager.instance.currentLevel);
 			
 			// verifica se trocou os buracos 
