@@ -118,4 +118,12 @@ public class RuleTests {
 		Play.Do("wait 1", "tap LeftArrow", "wait 0.2", "tap LeftArrow");
 		Assert.Equal("DashL", Player.animationFrameset);
 	}
+
+	[Fact]
+	public void ScoreboardShowsTheErrorWhenTheServerCannotBeReached() {
+		Play.Start("StartMenu");
+		Play.Get<ScoreButton>("ScoreButton").scoreboard.GetComponent<OnlineScoreboard>().url = "http://localhost:1/";
+		Play.Do("click ScoreButton", "wait 0.1");
+		Assert.StartsWith("Connection refused", Play.Get<OTTextSprite>("Scores").text);
+	}
 }
