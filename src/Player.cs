@@ -60,7 +60,7 @@ public class Player : MonoBehaviour {
 					
 	}
 	public void DestroyShield(){
-			Destroy(shieldInstance);
+			Destroy(shieldInstance.gameObject);
 				
 	}
 
@@ -216,7 +216,7 @@ public class Player : MonoBehaviour {
     private void Hurt(HurtReason reason) {
 		// A shield absorbs one hit and gives 3 seconds of invulnerability without losing a life.
 		if(shieldInstance != null){
-			Destroy(shieldInstance);
+			Destroy(shieldInstance.gameObject);
 			invulnerable =  true;
 			StartCoroutine("TimeAfterShieldDestroyed");
 			return;

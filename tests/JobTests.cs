@@ -202,7 +202,7 @@ public class JobTests {
 		Play.Do("wait 6.5");
 		Assert.NotNull(Play.Get<OTAnimatingSprite>("Shield(Clone)"));
 		Play.Do("wait 0.5");
-		Assert.Null(Play.Get<OTAnimatingSprite>("Shield(Clone)"));
+		Assert.Equal(0, Play.Count("Shield(Clone)"));
 	}
 
 	[Fact]

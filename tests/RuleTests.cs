@@ -99,7 +99,7 @@ public class RuleTests {
 		Player.GetComponent<Player>().ActivateShield();
 		Fall();
 		Assert.Equal(3, Play.Count("Heart(Clone)"));
-		Assert.Null(Play.Get<OTAnimatingSprite>("Shield(Clone)"));
+		Assert.Equal(0, Play.Count("Shield(Clone)"));
 		Play.Do("wait 2.5");
 		Fall();
 		Assert.Equal(3, Play.Count("Heart(Clone)"));
