@@ -26,7 +26,9 @@ static class Play {
 		Task.Run(() => ScoreServer.Program.Main(new[] { port.ToString() }));
 		ScoreUrl = "http://localhost:" + port + "/";
 		Environment.SetEnvironmentVariable("SCOREBOARD_URL", ScoreUrl);
-		System.Threading.Thread.Sleep(300);
+		for (int i = 0; i < 50 && new WWW(ScoreUrl).error != null; i++) {
+			System.Threading.Thread.Sleep(100);
+		}
 	}
 
 	/// <summary>

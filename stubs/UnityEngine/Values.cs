@@ -168,7 +168,7 @@ namespace UnityEngine {
 		}
 
 		public static void SetString(string key, string value) {
-			Prefs[key] = value.Replace('\t', ' ').Replace('\n', ' ');
+			Prefs[key] = value;
 		}
 
 		public static void SetInt(string key, int value) {
@@ -182,15 +182,14 @@ namespace UnityEngine {
 	}
 
 	public class AudioSource : Component {
-		public bool isPlaying;
-
 		public void Play() {
-			isPlaying = true;
 			Console.WriteLine("sound: " + name);
 		}
 
+		/// <summary>
+		/// Nothing keeps sounding here, so there is nothing to hold.
+		/// </summary>
 		public void Pause() {
-			isPlaying = false;
 		}
 	}
 
