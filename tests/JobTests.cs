@@ -8,10 +8,6 @@ using Xunit;
 /// One test a job, through the scenes the host builds and the host's typed commands.
 /// </summary>
 public class JobTests {
-	static OTAnimatingSprite Player {
-		get { return Play.Get<OTAnimatingSprite>("Player"); }
-	}
-
 	static BlockLine Line {
 		get { return GameController.GetInstance().blockLine.GetComponent<BlockLine>(); }
 	}
@@ -20,17 +16,8 @@ public class JobTests {
 		get { return Play.Count("Heart(Clone)"); }
 	}
 
-	/// <summary>
-	/// The game with the spikes taken away, once the player has landed.
-	/// </summary>
-	static void StartGame() {
-		Play.Start("Game");
-		GameObject.Find("Espinho").SetActive(false);
-		Play.Do("wait 0.5");
-	}
-
 	static void Drop(OTSprite item) {
-		Object.Instantiate(item, Player.transform.position, Quaternion.identity);
+		Object.Instantiate(item, Play.Player.transform.position, Quaternion.identity);
 		Play.Do("wait 0.1");
 	}
 
@@ -129,15 +116,15 @@ public class JobTests {
 	public void TutorialPlayerLandsWalksDashesFallsBackAndThePortalOpensTheGame() {
 		Play.Start("Tutorial");
 		Play.Do("wait 1");
-		Assert.Equal(-50, Player.position.y, 0);
+		Assert.Equal(-50, Play.Player.position.y, 0);
 		Play.Do("press RightArrow", "wait 0.5", "release RightArrow");
-		Assert.InRange(Player.position.x, 70, 80);
+		Assert.InRange(Play.Player.position.x, 70, 80);
 		Play.Do("click LeftArrowButton", "click LeftArrowButton");
-		Assert.Equal("DashL", Player.animationFrameset);
+		Assert.Equal("DashL", Play.Player.animationFrameset);
 		Play.Do("wait 1", "hold LeftArrowButton", "wait 2");
-		Assert.True(Player.position.x < -336);
+		Assert.True(Play.Player.position.x < -336);
 		Play.Do("wait 1", "drop");
-		Assert.InRange(Player.position.x, -160, 0);
+		Assert.InRange(Play.Player.position.x, -160, 0);
 		Play.Do("wait 6");
 		Assert.True(Play.Get<OTSprite>("HintText").alpha > 0);
 		Play.Do("hold RightArrowButton", "wait 4");
@@ -146,7 +133,7 @@ public class JobTests {
 
 	[Fact]
 	public void SixRowsWithHolesScrollUpAndAreReplacedWithPooledBlocks() {
-		StartGame();
+		Play.StartGame();
 		List<GameObject> lines = Engine.Objects.Where(o => o.name == "BlockLine(Clone)").ToList();
 		Assert.Equal(6, lines.Count);
 		float y = lines[0].transform.position.y;
@@ -166,27 +153,27 @@ public class JobTests {
 	[Fact]
 	public void PlayerTakesInputOnlyOnceLandedThenWalksFallsAndDashes() {
 		Play.Start("Game");
-		Assert.Equal("FallingR", Player.animationFrameset);
+		Assert.Equal("FallingR", Play.Player.animationFrameset);
 		Play.Do("press RightArrow", "wait 0.2", "release RightArrow");
-		Assert.Equal(0, Player.position.x);
+		Assert.Equal(0, Play.Player.position.x);
 		Play.Do("wait 0.5");
-		Assert.Equal("StandingR", Player.animationFrameset);
+		Assert.Equal("StandingR", Play.Player.animationFrameset);
 		Play.Do("press LeftArrow", "wait 1.4", "release LeftArrow", "wait 0.1");
-		Assert.InRange(Player.position.x, -215, -195);
-		Assert.Equal("FallingL", Player.animationFrameset);
+		Assert.InRange(Play.Player.position.x, -215, -195);
+		Assert.Equal("FallingL", Play.Player.animationFrameset);
 		Play.Do("wait 1", "tap LeftArrow", "tap LeftArrow", "wait 0.1");
-		Assert.Equal("DashL", Player.animationFrameset);
+		Assert.Equal("DashL", Play.Player.animationFrameset);
 		Assert.Contains("sound: DashSound", Play.Log);
 		Play.Do("wait 0.4");
-		Assert.True(Player.position.x < -300);
+		Assert.True(Play.Player.position.x < -300);
 	}
 
 	[Fact]
 	public void TouchingAnEggCountsItAndPlaysItsSound() {
-		StartGame();
+		Play.StartGame();
 		int mark = Play.Log.Length, eggs = GameController.collectedEggs;
 		GameObject egg = Engine.Objects.First(o => o.name == "Egg(Clone)");
-		Player.transform.position = egg.transform.position;
+		Play.Player.transform.position = egg.transform.position;
 		Play.Do("wait 0.1");
 		Assert.True(egg == null);
 		Assert.Equal((eggs + 1).ToString(), Play.Get<OTTextSprite>("EggsLabel").text);
@@ -195,7 +182,7 @@ public class JobTests {
 
 	[Fact]
 	public void BlueCrystalGivesAShieldForSevenSeconds() {
-		StartGame();
+		Play.StartGame();
 		Drop(Line.blueCrystal);
 		Assert.Contains("sound: PowerUpSound", Play.Log);
 		Assert.NotNull(Play.Get<OTAnimatingSprite>("Shield(Clone)"));
@@ -207,15 +194,15 @@ public class JobTests {
 
 	[Fact]
 	public void RedCrystalGivesAHeartBackUpToThree() {
-		StartGame();
-		Player.position = new Vector2(0, -330);
+		Play.StartGame();
+		Play.Player.position = new Vector2(0, -330);
 		Play.Do("wait 0.1");
 		Assert.Equal(2, Hearts);
 		Drop(Line.redCrystal);
 		Assert.Equal(3, Hearts);
 		Drop(Line.redCrystal);
 		Assert.Equal(3, Hearts);
-		Assert.Equal(3, Player.GetComponent<Player>().lives);
+		Assert.Equal(3, Play.Player.GetComponent<Player>().lives);
 	}
 
 	[Theory]
@@ -229,15 +216,15 @@ public class JobTests {
 		Play.Do("wait 0.5");
 		Dragon dragon = Dragon.GetInstance();
 		if (harm == "fall") {
-			Player.position = new Vector2(0, -330);
+			Play.Player.position = new Vector2(0, -330);
 		} else if (harm == "spikes") {
-			Player.position = new Vector2(0, 255);
+			Play.Player.position = new Vector2(0, 255);
 		} else if (harm == "fire") {
-			Object.Instantiate(dragon.fire, Player.transform.position, Quaternion.identity);
+			Object.Instantiate(dragon.fire, Play.Player.transform.position, Quaternion.identity);
 		} else if (harm == "flames") {
-			Object.Instantiate(dragon.flames, Player.transform.position, Quaternion.identity).name = "Flames";
+			Object.Instantiate(dragon.flames, Play.Player.transform.position, Quaternion.identity).name = "Flames";
 		} else {
-			dragon.transform.position = Player.transform.position - new Vector3(100, 0, 0);
+			dragon.transform.position = Play.Player.transform.position - new Vector3(100, 0, 0);
 			dragon.GetComponent<OTAnimatingSprite>().PlayOnce("Attack3");
 		}
 		Play.Do("wait 0.2");
@@ -245,7 +232,7 @@ public class JobTests {
 		List<float> alphas = new List<float>();
 		for (int i = 0; i < 10; i++) {
 			Play.Do("wait 0.05");
-			alphas.Add(Player.alpha);
+			alphas.Add(Play.Player.alpha);
 		}
 		Assert.Contains(0f, alphas);
 		Assert.Contains(1f, alphas);
@@ -253,9 +240,9 @@ public class JobTests {
 
 	[Fact]
 	public void LosingTheLastHeartFadesToGameOver() {
-		StartGame();
+		Play.StartGame();
 		for (int i = 0; i < 3; i++) {
-			Player.position = new Vector2(0, -330);
+			Play.Player.position = new Vector2(0, -330);
 			Play.Do("wait 4.5");
 		}
 		Assert.Equal(0, Hearts);
@@ -264,9 +251,9 @@ public class JobTests {
 
 	[Fact]
 	public void DragonFollowsThePlayerFlamesEachCycleFiresFromLevel4AndChargesFromLevel7() {
-		StartGame();
+		Play.StartGame();
 		Play.Do("wait 1.5");
-		Assert.InRange(Dragon.GetInstance().transform.position.y - Player.transform.position.y, -5, 5);
+		Assert.InRange(Dragon.GetInstance().transform.position.y - Play.Player.transform.position.y, -5, 5);
 		Play.Do("wait 3.8");
 		Assert.Equal(1, Play.Count("Flames"));
 		Play.Do("wait 2");
@@ -284,7 +271,7 @@ public class JobTests {
 
 	[Fact]
 	public void LevelsGoUpEvery20SecondsAndAPortalChangesTheLevel() {
-		StartGame();
+		Play.StartGame();
 		GameController controller = GameController.GetInstance();
 		Play.Do("wait 20");
 		Assert.Contains("Level 2\n", Play.Log);
@@ -293,7 +280,7 @@ public class JobTests {
 		Assert.Contains("Level 3\n", Play.Log);
 		Portal portal = Engine.Objects.Select(o => o.GetComponent<Portal>()).First(p => p != null);
 		int eggs = Play.Count("Egg(Clone)") + GameController.collectedEggs;
-		Player.transform.position = portal.transform.position;
+		Play.Player.transform.position = portal.transform.position;
 		Play.Do("wait 0.1");
 		Assert.Equal(portal.portalIndex, LevelManager.instance.currentLevel);
 		Assert.Equal(LevelManager.instance.levels[portal.portalIndex].texture, Play.Get<OTSprite>("Background").texture);
@@ -305,13 +292,13 @@ public class JobTests {
 
 	[Fact]
 	public void EscapePausesAndResumesAndThePauseButtonsResumeOrQuit() {
-		StartGame();
+		Play.StartGame();
 		GameObject pauseScreen = GameController.GetInstance().pauseScreen.gameObject;
 		Play.Do("tap Escape");
-		Vector2 position = Player.position;
+		Vector2 position = Play.Player.position;
 		Play.Do("wait 1");
 		Assert.True(pauseScreen.activeInHierarchy);
-		Assert.Equal(position.y, Player.position.y);
+		Assert.Equal(position.y, Play.Player.position.y);
 		Play.Do("tap Escape");
 		Assert.False(pauseScreen.activeInHierarchy);
 		Assert.Equal(1, Time.timeScale);
@@ -325,11 +312,11 @@ public class JobTests {
 
 	[Fact]
 	public void SoundButtonMutesAndUnmutesMusicAndEffects() {
-		StartGame();
+		Play.StartGame();
 		int mark = Play.Log.Length, eggs = GameController.collectedEggs;
 		Play.Do("click SoundButton");
 		Assert.Equal(10, Play.Get<OTSprite>("SoundButton").frameIndex);
-		Player.transform.position = Engine.Objects.First(o => o.name == "Egg(Clone)").transform.position;
+		Play.Player.transform.position = Engine.Objects.First(o => o.name == "Egg(Clone)").transform.position;
 		Play.Do("wait 0.1");
 		Assert.Equal((eggs + 1).ToString(), Play.Get<OTTextSprite>("EggsLabel").text);
 		Assert.DoesNotContain("sound:", Play.Log.Substring(mark));

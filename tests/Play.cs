@@ -43,6 +43,19 @@ static class Play {
 		Host.Start(scene);
 	}
 
+	/// <summary>
+	/// The game with the spikes taken away, once the player has landed.
+	/// </summary>
+	public static void StartGame() {
+		Start("Game");
+		GameObject.Find("Espinho").SetActive(false);
+		Do("wait 0.5");
+	}
+
+	public static OTAnimatingSprite Player {
+		get { return Get<OTAnimatingSprite>("Player"); }
+	}
+
 	public static bool Do(params string[] commands) {
 		return commands.All(Host.Command);
 	}

@@ -7,18 +7,8 @@ using Xunit;
 /// The rules the jobs rest on, in the game scene the host builds.
 /// </summary>
 public class RuleTests {
-	static OTAnimatingSprite Player {
-		get { return Play.Get<OTAnimatingSprite>("Player"); }
-	}
-
-	static void StartGame() {
-		Play.Start("Game");
-		GameObject.Find("Espinho").SetActive(false);
-		Play.Do("wait 0.5");
-	}
-
 	static void Fall() {
-		Player.position = new Vector2(0, -330);
+		Play.Player.position = new Vector2(0, -330);
 		Play.Do("wait 0.1");
 	}
 
@@ -27,7 +17,7 @@ public class RuleTests {
 	/// by name and x, to check before the line goes.
 	/// </summary>
 	static void LayLines(int count, System.Action<List<Transform>> check) {
-		StartGame();
+		Play.StartGame();
 		GameController controller = GameController.GetInstance();
 		controller.ySpeed = 0;
 		for (int i = 0; i < count; i++) {
@@ -65,7 +55,7 @@ public class RuleTests {
 
 	[Fact]
 	public void CrystalsAreDueEvery15And25SecondsThen30And50FromLevel6() {
-		StartGame();
+		Play.StartGame();
 		GameController controller = GameController.GetInstance();
 		controller.blockLine = null;
 		controller.ySpeed = 0;
@@ -83,7 +73,7 @@ public class RuleTests {
 
 	[Fact]
 	public void LifeIndicatorTakesTheLastHeartAndAddsItBackInItsPlace() {
-		StartGame();
+		Play.StartGame();
 		LifeIndicator indicator = Play.Get<LifeIndicator>("LifeIndicator");
 		indicator.LoseLife();
 		indicator.LoseLife();
@@ -95,8 +85,8 @@ public class RuleTests {
 
 	[Fact]
 	public void ShieldTakesOneHitThenThreeSafeSeconds() {
-		StartGame();
-		Player.GetComponent<Player>().ActivateShield();
+		Play.StartGame();
+		Play.Player.GetComponent<Player>().ActivateShield();
 		Fall();
 		Assert.Equal(3, Play.Count("Heart(Clone)"));
 		Assert.Equal(0, Play.Count("Shield(Clone)"));
@@ -110,13 +100,13 @@ public class RuleTests {
 
 	[Fact]
 	public void ADashTakesTwoPressesWithinAQuarterSecond() {
-		StartGame();
+		Play.StartGame();
 		Play.Do("tap RightArrow", "wait 0.3", "tap RightArrow");
 		Assert.DoesNotContain("Dash!!!", Play.Log);
 		Play.Do("tap RightArrow");
-		Assert.Equal("DashR", Player.animationFrameset);
+		Assert.Equal("DashR", Play.Player.animationFrameset);
 		Play.Do("wait 1", "tap LeftArrow", "wait 0.2", "tap LeftArrow");
-		Assert.Equal("DashL", Player.animationFrameset);
+		Assert.Equal("DashL", Play.Player.animationFrameset);
 	}
 
 	[Fact]
