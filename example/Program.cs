@@ -12,6 +12,7 @@ public static class Host {
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null && Command(line)) {
 		}
+		PlayerPrefs.Save();
 	}
 
 	/// <summary>

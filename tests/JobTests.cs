@@ -97,7 +97,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void HighScoresKeepFiveHighestFirstWithoutTiesAcrossARestart() {
+	public void HighScoresKeepFiveHighestFirstWithoutTiesAcrossARestartAndAClearBeforeQuitting() {
 		string file = System.IO.Path.GetTempFileName();
 		PlayerPrefs.Use(file);
 		Play.Start("StartMenu");
@@ -110,6 +110,11 @@ public class JobTests {
 		PlayerPrefs.Use(file);
 		Play.Start("StartMenu");
 		Assert.Contains("P90: 90\nP40: 40\nP30: 30\nP20: 20\nNew: 15\n", Play.Log);
+		Play.Get<HighScore>("HighScore").Clear();
+		Play.Do("tap Escape");
+		PlayerPrefs.Use(file);
+		Play.Start("StartMenu");
+		Assert.Contains("Empty: 0\nEmpty: 0\nEmpty: 0\nEmpty: 0\nEmpty: 0\n", Play.Log);
 	}
 
 	[Fact]

@@ -125,6 +125,7 @@ namespace UnityEngine {
 		public static void Quit() {
 			Console.WriteLine("quit");
 			Engine.quit = true;
+			PlayerPrefs.Save();
 		}
 
 		public static void OpenURL(string url) {
