@@ -13,8 +13,8 @@ public class Credits : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Any click restarts a 0.3 s fade-out with a new tween, and the target is destroyed when
-		// it finishes.
+		// Any click restarts a 0.3 s fade-out with a new tween, and the credits object is
+		// destroyed when it finishes.
 		if (Input.GetMouseButtonDown(0)) {
 			Debug.Log ("CLIQUEI!");
 			this.tween = new OTTween(this.sprite, 0.3f);
@@ -25,6 +25,6 @@ public class Credits : MonoBehaviour {
 
 	void OnFadeOutFinish(OTTween thisTween)
 	{
-		Destroy ((MonoBehaviour)thisTween.target);
+		Destroy (((MonoBehaviour)thisTween.target).gameObject);
 	}	
 }

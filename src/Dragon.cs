@@ -119,7 +119,7 @@ public class Dragon : MonoBehaviour {
 			// Drops at 120 units/s for 0.6 s, which is about 72 units, before the flames start.
 			if(Time.time - timeWhenStartedAttack2 <= 0.6)
 			{ 
-				transform.Translate(0, -120 * Time.deltaTime, transform.position.z);
+				transform.Translate(0, -120 * Time.deltaTime, 0);
 			}else{
 				timeWhenStartedAttack2 = 0;
 				attack2 = false;
@@ -135,7 +135,7 @@ public class Dragon : MonoBehaviour {
 		preparingAttack = true;
 		while (sprite.position.x < attackPosition) {
 			
-			if(GameController.GetInstance().portalEffect) {
+			while(GameController.GetInstance().portalEffect) {
 				// Step size uses the frame's deltaTime rather than the 0.1 s wait, so each step
 				// depends on the frame rate.
 				yield return null;

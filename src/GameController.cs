@@ -91,10 +91,13 @@ IEnumerator LevelIncrement()
 		int cont = 0;
 		while(true)
 		{
-			// Every 20 s the level goes up by one and the speed by 5, with a portal every second
-			// step; it stops once ySpeed reaches 100, so from 60 it stops after 8 steps.
+			// Every 20 s the level goes up by one and the speed by 5 once a portal's pause is
+			// over, with a portal every second step; it stops once ySpeed reaches 100, so from
+			// 60 it stops after 8 steps.
 			yield return new WaitForSeconds(20);
 			level++;
+			while(portalEffect)
+				yield return null;
 			ySpeed += 5;
 			Debug.Log("Level " + level);
 			cont++;
@@ -131,7 +134,7 @@ IEnumerator LevelIncrement()
 	{
 		while(true)
 		{
-			yield return new WaitForSeconds(0.01f);
+			yield return null;
 			InputControl.GetInstance().SetKeyDown(KeyCode.A);
 		}
 	}

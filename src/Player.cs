@@ -136,7 +136,7 @@ public class Player : MonoBehaviour {
         }
         
         if (died) {
-            if (lives > 0) {
+            if (lives > 0 && (!sprite.isPlaying || !sprite.animationFrameset.StartsWith("Dying"))) {
                 Restart();
             }
             return;

@@ -107,6 +107,9 @@ public class RuleTests {
 		Assert.Equal("DashR", Play.Player.animationFrameset);
 		Play.Do("wait 1", "tap LeftArrow", "wait 0.2", "tap LeftArrow");
 		Assert.Equal("DashL", Play.Player.animationFrameset);
+		int mark = Play.Log.Length;
+		Play.Do("wait 1", "tap Escape", "click RightArrowButton", "wait 0.5");
+		Assert.DoesNotContain("Dash!!!", Play.Log.Substring(mark));
 	}
 
 	[Fact]
