@@ -65,10 +65,10 @@ public class BlockLine : MonoBehaviour {
 		for (int i = 0; i < numBlocks; i++) 
 		{
 			// gera um numero aleatorio dentro do array GameObject[] blocks 
-			int quantBlocks = UnityEngine.Random.Range(0, blocks.Length);
+			int blockIndex = UnityEngine.Random.Range(0, blocks.Length);
 			
 			// instancia o bloco aleatorio na cena
-			GameObject newBlock = Instantiate (blocks[quantBlocks], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+			GameObject newBlock = Instantiate (blocks[blockIndex], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
 
 			// seta o pai
 			newBlock.transform.parent = gameObject.transform;
@@ -117,32 +117,32 @@ public class BlockLine : MonoBehaviour {
 		} while (holes.Contains(eggHole));
 
 		// escolhe um cristal
-		int eggCrystal = -1;
+		int crystalHole = -1;
 		if (crystal != 0) {
 
 			// verifica se trocou os buracos
 			do {
-				eggCrystal = rd.Next(0, numBlocks);
-			} while (holes.Contains(eggCrystal) || eggCrystal == eggHole);
+				crystalHole = rd.Next(0, numBlocks);
+			} while (holes.Contains(crystalHole) || crystalHole == eggHole);
 		}
 
 		// Up to 3 holes plus the egg and crystal fill at most 5 of 15 slots, so each redraw loop
 		// always ends.
-		int crystalPortal = -1;
-		int eggPortal = -1;
+		int portalKind = -1;
+		int portalHole = -1;
 		if(hasPortal) {
 			
-			crystalPortal = -1;
+			portalKind = -1;
 			// Draws 0 to 4 and redraws while it equals LevelManager.instance.currentLevel.
 			do{
-				crystalPortal = rd.Next(0,5);
-			}while(crystalPortal == LevelManager.instance.currentLevel);
+				portalKind = rd.Next(0,5);
+			}while(portalKind == LevelManager.instance.currentLevel);
 			
 			// verifica se trocou os buracos 
-			eggPortal = -1;
+			portalHole = -1;
 			do{ 
-				eggPortal = rd.Next(0, numBlocks);
-			}while(holes.Contains(eggPortal) || eggPortal == eggHole || eggPortal == eggCrystal);
+				portalHole = rd.Next(0, numBlocks);
+			}while(holes.Contains(portalHole) || portalHole == eggHole || portalHole == crystalHole);
 		}
 		
 		
@@ -168,7 +168,7 @@ public class BlockLine : MonoBehaviour {
 					// mostra na posicao do bloco vazio
 					newEgg.position = new Vector2( newBlock.GetComponent<OTSprite>().position.x + 25.0f, newBlock.GetComponent<OTSprite>().position.y +30.0f);
 				}
-				else if(crystal != 0 && eggCrystal == i){
+				else if(crystal != 0 && crystalHole == i){
 					OTSprite newCrystal;
 					int posY;
 					if(crystal == 1){	//blue
@@ -183,29 +183,29 @@ public class BlockLine : MonoBehaviour {
 					newCrystal.transform.parent = gameObject.transform;
 					// mostra na posicao do bloco vazio
 					newCrystal.position = new Vector2( newBlock.GetComponent<OTSprite>().position.x + blockWidth/2, newBlock.GetComponent<OTSprite>().position.y + posY);
-				}else if(hasPortal && eggPortal == i)
+				}else if(hasPortal && portalHole == i)
 				{
 					// Starts as stonePortal, so a value that matches no case still gives a portal.
-					OTSprite pef = stonePortal;
-					switch(crystalPortal)
+					OTSprite portalPrefab = stonePortal;
+					switch(portalKind)
 					{
 					case 0:
-						pef = stonePortal;
+						portalPrefab = stonePortal;
 						break;
 					case 1:
-						pef = metalPortal;
+						portalPrefab = metalPortal;
 						break;
 					case 2:
-						pef = icePortal;
+						portalPrefab = icePortal;
 						break;
 					case 3:
-						pef = lavaPortal;
+						portalPrefab = lavaPortal;
 						break;
 					case 4:
-						pef = treePortal;
+						portalPrefab = treePortal;
 						break;
 					}
-					OTSprite newPortal = (OTSprite)Instantiate(pef, new Vector3(0,0,0), Quaternion.identity);
+					OTSprite newPortal = (OTSprite)Instantiate(portalPrefab, new Vector3(0,0,0), Quaternion.identity);
 					newPortal.transform.parent = gameObject.transform;
 					//Mostra na posicao do bloco vazio
 					newPortal.position = new Vector2(newBlock.GetComponent<OTSprite>().position.x + blockWidth/2, newBlock.GetComponent<OTSprite>().position.y + 28.0f);
