@@ -22,8 +22,7 @@ public class CollisionDetection : MonoBehaviour {
 			&& dragon.animationFrameset == "Attack3")
 		{
 			collided = true;
-			Player p =  player.GetComponent<Player>();
-			p.PreCollisionWithDragon();
+			player.GetComponent<Player>().PreCollisionWithDragon();
 		}
 	}
 

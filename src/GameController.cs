@@ -166,7 +166,7 @@ IEnumerator LevelIncrement()
 		if(blockLine)
 		{
 			// cria a linha na cena e move em y
-			GameObject timeClone = Instantiate(blockLine, new Vector3(-420, y, 0), Quaternion.identity) as GameObject;
+			Instantiate(blockLine, new Vector3(-420, y, 0), Quaternion.identity);
 		}
 	}
 	public void IncEggs()

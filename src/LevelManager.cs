@@ -18,7 +18,7 @@ public class LevelManager : MonoBehaviour {
 	/// <summary>
 	/// Fixed seed, so block frame choices repeat in the same order each run.
 	/// </summary>
-	private static System.Random rd = new System.Random ((int)5666); 	
+	private static System.Random rd = new System.Random (5666); 	
     private int lastLevel;
     public int currentLevel =0;
     public Level[] levels;
