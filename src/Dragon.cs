@@ -188,11 +188,11 @@ public class Dragon : MonoBehaviour {
 		sprite.PlayOnce("Attack2");	
 		sprite.onAnimationFinish = AttackFinished2;
 		
-		OTAnimatingSprite newFire = (OTAnimatingSprite)Instantiate(flames, flames.transform.position, Quaternion.identity);
-		newFire.ForceUpdate();
+		OTAnimatingSprite newFlames = (OTAnimatingSprite)Instantiate(flames, flames.transform.position, Quaternion.identity);
+		newFlames.ForceUpdate();
 		// Replaces the "(Clone)" name that Unity gives, so checks by name see "Flames".
-		newFire.name = "Flames";
-		newFire.position = new Vector2(transform.position.x + newFire.transform.localScale.x/2 - 50, transform.position.y);
+		newFlames.name = "Flames";
+		newFlames.position = new Vector2(transform.position.x + newFlames.transform.localScale.x/2 - 50, transform.position.y);
 	}
 
 	void AttackFinished2 (OTObject owner)
